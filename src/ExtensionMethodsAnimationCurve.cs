@@ -24,6 +24,7 @@ public static class ExtensionMethodsAnimationCurve
             kf.Deserialize(stream);
             keys[i] = kf;
         }
+        curve.keys = keys;
         curve.preWrapMode = (WrapMode)stream.ReadInt32();
         curve.postWrapMode = (WrapMode)stream.ReadInt32();
     }

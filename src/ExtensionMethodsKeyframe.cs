@@ -12,13 +12,13 @@ public static class ExtensionMethodsKeyframe
         stream.Write(keyframe.time);
         stream.Write(keyframe.value);
     }
-    public static void Deserialize(this Keyframe keyframe, BinaryReader stream)
+    public static void Deserialize(this ref Keyframe keyframe, BinaryReader stream)
     {
-        keyframe.inTangent = stream.ReadFloat();
-        keyframe.outTangent = stream.ReadFloat();
+        keyframe.inTangent = stream.ReadSingle();
+        keyframe.outTangent = stream.ReadSingle();
         keyframe.tangentMode = stream.ReadInt32();
-        keyframe.time = stream.ReadFloat();
-        keyframe.value = stream.ReadFloat();   
+        keyframe.time = stream.ReadSingle();
+        keyframe.value = stream.ReadSingle();   
     }
     
 }

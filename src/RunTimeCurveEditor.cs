@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,6 +12,16 @@ public class RunTimeCurveEditor : MonoBehaviour
     public void Start()
     {
         // Load variables
+        string path = Application.persistentDataPath + "/DifficultyCurves.bytes";
+        if (File.Exists(path))
+        {
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
+            {
+                this.DifficultyScriptableObject.SpeedDifficultyCurve.Deserialize(reader);
+                this.DifficultyScriptableObject.GapDifficultyCurve.Deserialize(reader);
+                this.DifficultyScriptableObject.WallSizeDifficultyCurve.Deserialize(reader);
+            }
+        }
         this.RTAnimationCurve.ShowCurveEditor();
         this.RTAnimationCurve.Add(ref this.DifficultyScriptableObject.SpeedDifficultyCurve);
         this.RTAnimationCurve.Add(ref this.DifficultyScriptableObject.GapDifficultyCurve);
@@ -18,6 +29,13 @@ public class RunTimeCurveEditor : MonoBehaviour
 
         this.SaveButton.onClick.AddListener(delegate ()
         {
+            using (BinaryWriter writer = new BinaryWriter(File.Create(path)))
+            {
+                this.DifficultyScriptableObject.SpeedDifficultyCurve.Serialize(writer);
+                this.DifficultyScriptableObject.GapDifficultyCurve.Serialize(writer);
+                this.DifficultyScriptableObject.WallSizeDifficultyCurve.Serialize(writer);
+            }
+            Debug.Log("Difficulty curves saved to " + path);
         });
     }
     #endregion

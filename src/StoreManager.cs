@@ -49,7 +49,7 @@ public class StoreManager : MonoBehaviour, IStoreListener
 	
 	public void RestorePurchases(Action<bool> restoredAction)
 	{
-		
+		AppleExtensions.RestoreTransactions(restoredAction);
 	}
 	
 	//------------------------------------------------------------

@@ -120,7 +120,7 @@ public class WallPieceGraphic : MonoBehaviour
 			playerPartRect.center = PlayerPartTransformTable[i].position;
 
 			//Colliding?
-			if(Rect.Collides(playerPartRect))
+			if(Rect.Overlaps(playerPartRect))
 			{
                 //Sets this broken and send a notification
 				PlayerPartTransformTable[i].GetComponent<PlayerPart>().Collision(GetComponentInParent<WallPieceGraphic>());

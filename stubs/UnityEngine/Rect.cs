@@ -1,0 +1,45 @@
+// Stand-in for Unity's Rect value type.
+namespace UnityEngine
+{
+    public struct Rect
+    {
+        public float x, y, width, height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+
+        public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y)
+        {
+        }
+
+        public Vector2 position
+        {
+            get => new Vector2(x, y);
+            set { x = value.x; y = value.y; }
+        }
+
+        public Vector2 size
+        {
+            get => new Vector2(width, height);
+            set { width = value.x; height = value.y; }
+        }
+
+        public Vector2 center
+        {
+            get => new Vector2(x + width / 2, y + height / 2);
+            set { x = value.x - width / 2; y = value.y - height / 2; }
+        }
+
+        public float xMin => x;
+        public float xMax => x + width;
+        public float yMin => y;
+        public float yMax => y + height;
+
+        public bool Overlaps(Rect other) => other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
+    }
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.Analytics;
+using UnityEngine.Purchasing;
+using Xunit;
+
+public class ServicesTests
+{
+    static void UseTempDataPath()
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "services-" + Guid.NewGuid().ToString("N"));
+    }
+
+    [Fact]
+    public void EncryptedPlayerPrefsHidesKeyAndValueAndRejectsEditedValues()
+    {
+        UseTempDataPath();
+        Assert.Equal(-1, EncryptedPlayerPrefs.GetInt("HighScoreKey", -1));
+        EncryptedPlayerPrefs.SetInt("HighScoreKey", 123456789);
+        Assert.Equal(123456789, EncryptedPlayerPrefs.GetInt("HighScoreKey", -1));
+
+        string[] lines = File.ReadAllLines(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"));
+        Assert.Single(lines);
+        Assert.DoesNotContain("HighScoreKey", lines[0]);
+        Assert.DoesNotContain("123456789", lines[0]);
+
+        string storedKey = Uri.UnescapeDataString(lines[0].Split('\t')[0]);
+        char[] stored = PlayerPrefs.GetString(storedKey).ToCharArray();
+        stored[20] = stored[20] == 'A' ? 'B' : 'A';
+        PlayerPrefs.SetString(storedKey, new string(stored));
+        Assert.Equal(-1, EncryptedPlayerPrefs.GetInt("HighScoreKey", -1));
+        PlayerPrefs.SetString(storedKey, "not a stored value");
+        Assert.Equal(-1, EncryptedPlayerPrefs.GetInt("HighScoreKey", -1));
+    }
+
+    [Fact]
+    public void MainThreadDispatcherRunsOtherThreadsActionsAtTheNextFrame()
+    {
+        MainThreadDispatcher.Create();
+        MainThreadDispatcher.Create();
+        Assert.NotNull(GameObject.Find("MainThreadDispatcher"));
+        Engine.Frame();
+        int mainThread = Environment.CurrentManagedThreadId;
+        int ranOn = 0;
+        Task.Run(() => MainThreadDispatcher.Dispatch(() => ranOn = Environment.CurrentManagedThreadId)).Wait();
+        Assert.Equal(0, ranOn);
+        Engine.Frame();
+        Assert.Equal(mainThread, ranOn);
+    }
+
+    [Fact]
+    public void PoolComponentReusesInactiveChildrenAndGrowsWhenNoneIsFree()
+    {
+        PoolComponent pool = new GameObject("Pool").AddComponent<PoolComponent>();
+        typeof(PoolComponent).GetField("Prefab", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pool, Engine.Prefab(new GameObject("Button")));
+
+        GameObject first = pool.GetPooledObject();
+        Assert.Same(pool.transform, first.transform.parent);
+        Assert.True(first.activeSelf);
+        first.SetActive(false);
+        Assert.Same(first, pool.GetPooledObject());
+        Assert.True(first.activeSelf);
+
+        GameObject second = pool.GetPooledObject();
+        Assert.NotSame(first, second);
+        Assert.Equal(2, pool.transform.childCount);
+    }
+
+    [Fact]
+    public void AnalyticsAppliesItsLimits()
+    {
+        Dictionary<string, object> eleven = Enumerable.Range(0, 11).ToDictionary(i => "p" + i, i => (object)i);
+        Assert.Equal(AnalyticsResult.TooManyItems, Analytics.CustomEvent("items", eleven));
+        Assert.Equal(AnalyticsResult.SizeLimitReached, Analytics.CustomEvent("size", new Dictionary<string, object> { { "k", new string('x', 500) } }));
+        Assert.Equal(AnalyticsResult.Ok, Analytics.CustomEvent("size", new Dictionary<string, object> { { "k", new string('x', 499) } }));
+
+        int accepted = 1;
+        while (Analytics.CustomEvent("tick", new Dictionary<string, object> { { "n", accepted } }) == AnalyticsResult.Ok)
+        {
+            accepted++;
+        }
+        Assert.Equal(100, accepted);
+        Assert.Equal(AnalyticsResult.TooManyRequests, Analytics.CustomEvent("tick", new Dictionary<string, object>()));
+    }
+
+    static StoreManager.ProductDefinition[] NoAds = new[]
+    {
+        new StoreManager.ProductDefinition { Id = "no.ads", ProductType = ProductType.NonConsumable, StoreIds = new IDs { { "no.adds.mac", "MacAppStore" } } }
+    };
+
+    [Fact]
+    public void UnpaidStorePurchaseFailsAndRestoresNothing()
+    {
+        StoreManager store = new GameObject("Store").AddComponent<StoreManager>();
+        store.Initialize(NoAds);
+        Engine.Frame();
+        Product product = store.GetProductById("no.ads");
+        Assert.True(product.availableToPurchase);
+        Assert.False(store.HasPurchasedProduct("no.ads"));
+
+        store.BuyProduct(product);
+        Assert.True(store.IsProcessingPurchase());
+        Engine.Frame();
+        Assert.False(store.IsProcessingPurchase());
+        Assert.Null(store.GetLastPurchasedProduct());
+
+        bool? restored = null;
+        store.RestorePurchases(success => restored = success);
+        Engine.Frame();
+        Assert.True(restored);
+    }
+
+    class PayingStore : IStoreController, IExtensionProvider, IAppleExtensions
+    {
+        public IStoreListener Listener;
+        public Product Paid;
+        public ProductCollection products { get; set; }
+        public void InitiatePurchase(Product product)
+        {
+            Paid = new Product(product.definition, product.metadata, "paid-receipt");
+            Engine.Later(() => Listener.ProcessPurchase(new PurchaseEventArgs(Paid)));
+        }
+        public T GetExtension<T>() { return (T)(object)this; }
+        public void RegisterPurchaseDeferredListener(Action<Product> callback) { }
+        public void RestoreTransactions(Action<bool> callback) { }
+    }
+
+    [Fact]
+    public void PayingStorePurchaseBecomesTheLastPurchasedProduct()
+    {
+        StoreManager store = new GameObject("Store").AddComponent<StoreManager>();
+        Product product = new Product(new ProductDefinition("no.ads", ProductType.NonConsumable), new ProductMetadata("$1.99", "No ads", "Removes ads", "USD", 1.99m), null);
+        PayingStore paying = new PayingStore { Listener = store, products = new ProductCollection(new[] { product }) };
+        store.OnInitialized(paying, paying);
+
+        store.BuyProduct(product);
+        Engine.Frame();
+        Assert.False(store.IsProcessingPurchase());
+        Assert.Same(paying.Paid, store.GetLastPurchasedProduct());
+        Assert.True(store.GetLastPurchasedProduct().hasReceipt);
+    }
+}
