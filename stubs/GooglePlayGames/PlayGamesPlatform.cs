@@ -134,6 +134,7 @@ namespace GooglePlayGames
 
             public void ReportProgress(Action<bool> callback)
             {
+                Debug.Log("[Play Games] achievement " + id + ": " + percentCompleted + "%");
                 Engine.Later(() => callback(true));
             }
         }
