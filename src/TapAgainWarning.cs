@@ -17,7 +17,7 @@ public class TapAgainWarning : MonoBehaviour
     [SerializeField]
     private float AnimationTime = 0.25f;
     [SerializeField]
-    private AdvertisementManager AdvertisementManager;
+    private ChartBoostAdvertisementManager AdvertisementManager;
     [SerializeField]
     private EndMenuComponent EndMenu;
     [SerializeField]

@@ -117,11 +117,6 @@ namespace UnityEngine
             }
         }
 
-        public Transform GetChild(int index)
-        {
-            return Children[index];
-        }
-
         public Transform FindChild(string name)
         {
             foreach (Transform child in Children)

@@ -28,7 +28,6 @@ namespace UnityEngine.Events
         private List<UnityAction> Listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { Listeners.Remove(call); }
         public void RemoveAllListeners() { Listeners.Clear(); }
 
         public void Invoke()
@@ -45,7 +44,6 @@ namespace UnityEngine.Events
         private List<UnityAction<T0>> Listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Listeners.Remove(call); }
         public void RemoveAllListeners() { Listeners.Clear(); }
 
         public void Invoke(T0 arg0)
