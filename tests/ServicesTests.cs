@@ -115,14 +115,15 @@ public class ServicesTests
         Assert.True(restored);
     }
 
-    class PayingStore : IStoreController, IExtensionProvider, IAppleExtensions
+    internal class PayingStore : IStoreController, IExtensionProvider, IAppleExtensions
     {
         public IStoreListener Listener;
         public Product Paid;
         public ProductCollection products { get; set; }
         public void InitiatePurchase(Product product)
         {
-            Paid = new Product(product.definition, product.metadata, "paid-receipt");
+            product.receipt = "paid-receipt";
+            Paid = product;
             Engine.Later(() => Listener.ProcessPurchase(new PurchaseEventArgs(Paid)));
         }
         public T GetExtension<T>() { return (T)(object)this; }

@@ -89,7 +89,7 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; }
         public bool availableToPurchase { get { return true; } }
-        public string receipt { get; }
+        public string receipt { get; set; }
         public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
     }
 
