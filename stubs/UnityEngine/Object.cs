@@ -39,12 +39,6 @@ namespace UnityEngine
         {
             GameObject gameObject = original as GameObject;
             Component component = original as Component;
-            if (gameObject == null && component == null)
-            {
-                T copy = (T)original.MemberwiseClone();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
 
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject root = gameObject != null ? gameObject : component.gameObject;
