@@ -27,13 +27,11 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1.0f : 0.0f; } }
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal string Name;
-        internal MonoBehaviour Owner;
         internal Stack<IEnumerator> Routines = new Stack<IEnumerator>();
         internal object Wait;
         internal double WaitUntil;
@@ -149,7 +147,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + gameObject.name + "' is inactive!");
                 return null;
             }
-            Coroutine coroutine = new Coroutine { Name = name, Owner = this };
+            Coroutine coroutine = new Coroutine { Name = name };
             coroutine.Routines.Push(routine);
             Coroutines.Add(coroutine);
             coroutine.Step();
