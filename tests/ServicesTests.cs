@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using UnityEngine;
-using UnityEngine.Analytics;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -72,20 +71,19 @@ public class ServicesTests
     }
 
     [Fact]
-    public void AnalyticsAppliesItsLimits()
+    public void AnalyticsManagerLogsTheThreeLimitFailuresAndNothingForAcceptedEvents()
     {
-        Dictionary<string, object> eleven = Enumerable.Range(0, 11).ToDictionary(i => "p" + i, i => (object)i);
-        Assert.Equal(AnalyticsResult.TooManyItems, Analytics.CustomEvent("items", eleven));
-        Assert.Equal(AnalyticsResult.SizeLimitReached, Analytics.CustomEvent("size", new Dictionary<string, object> { { "k", new string('x', 500) } }));
-        Assert.Equal(AnalyticsResult.Ok, Analytics.CustomEvent("size", new Dictionary<string, object> { { "k", new string('x', 499) } }));
-
-        int accepted = 1;
-        while (Analytics.CustomEvent("tick", new Dictionary<string, object> { { "n", accepted } }) == AnalyticsResult.Ok)
-        {
-            accepted++;
-        }
-        Assert.Equal(100, accepted);
-        Assert.Equal(AnalyticsResult.TooManyRequests, Analytics.CustomEvent("tick", new Dictionary<string, object>()));
+        AnalyticsManager analytics = new GameObject("Analytics").AddComponent<AnalyticsManager>();
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        analytics.SendCustomEvent("items", Enumerable.Range(0, 11).ToDictionary(i => "p" + i, i => (object)i));
+        analytics.SendCustomEvent("size", new Dictionary<string, object> { { "k", new string('x', 500) } });
+        Enumerable.Range(0, 101).ToList().ForEach(i => analytics.SendCustomEvent("tick", new Dictionary<string, object> { { "n", i } }));
+        Console.SetOut(console);
+        string[] logged = output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("[Analytics]")).ToArray();
+        Assert.Equal(new[] { "TooManyItems", "SizeLimitReached", "TooManyRequests" }, logged.Where(line => line.StartsWith("If")).Select(line => line.Split('.').Last()));
+        Assert.Equal(6, logged.Length);
     }
 
     static StoreManager.ProductDefinition[] NoAds = new[]
