@@ -149,19 +149,9 @@ public class RulesTests
 
         string id = AchievementManager.GetId(AchievementManager.AchievementType.Points250);
         PlayGamesPlatform.RegisterAchievement(id);
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            GameCenterConnection.OpenAchievementsUI();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.StartsWith("[Play Games] achievements:", output.ToString());
-        Assert.Contains(id + ":", output.ToString());
+        string output = ServicesTests.Printed(GameCenterConnection.OpenAchievementsUI);
+        Assert.StartsWith("[Play Games] achievements:", output);
+        Assert.Contains(id + ":", output);
 
         StoreManager store = new GameObject("Store").AddComponent<StoreManager>();
         store.Initialize(new[] { new StoreManager.ProductDefinition { Id = "no.ads", ProductType = ProductType.NonConsumable, StoreIds = new IDs() } });

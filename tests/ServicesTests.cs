@@ -15,6 +15,23 @@ public class ServicesTests
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "services-" + Guid.NewGuid().ToString("N"));
     }
 
+    // What the action prints to the console.
+    internal static string Printed(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     [Fact]
     public void EncryptedPlayerPrefsHidesKeyAndValueAndRejectsEditedValues()
     {
@@ -74,14 +91,13 @@ public class ServicesTests
     public void AnalyticsManagerLogsTheThreeLimitFailuresAndNothingForAcceptedEvents()
     {
         AnalyticsManager analytics = new GameObject("Analytics").AddComponent<AnalyticsManager>();
-        TextWriter console = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        analytics.SendCustomEvent("items", Enumerable.Range(0, 11).ToDictionary(i => "p" + i, i => (object)i));
-        analytics.SendCustomEvent("size", new Dictionary<string, object> { { "k", new string('x', 500) } });
-        Enumerable.Range(0, 101).ToList().ForEach(i => analytics.SendCustomEvent("tick", new Dictionary<string, object> { { "n", i } }));
-        Console.SetOut(console);
-        string[] logged = output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("[Analytics]")).ToArray();
+        string output = Printed(() =>
+        {
+            analytics.SendCustomEvent("items", Enumerable.Range(0, 11).ToDictionary(i => "p" + i, i => (object)i));
+            analytics.SendCustomEvent("size", new Dictionary<string, object> { { "k", new string('x', 500) } });
+            Enumerable.Range(0, 101).ToList().ForEach(i => analytics.SendCustomEvent("tick", new Dictionary<string, object> { { "n", i } }));
+        });
+        string[] logged = output.Split('\n', StringSplitOptions.RemoveEmptyEntries).Where(line => !line.StartsWith("[Analytics]")).ToArray();
         Assert.Equal(new[] { "TooManyItems", "SizeLimitReached", "TooManyRequests" }, logged.Where(line => line.StartsWith("If")).Select(line => line.Split('.').Last()));
         Assert.Equal(6, logged.Length);
     }
