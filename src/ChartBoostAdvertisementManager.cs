@@ -95,8 +95,8 @@ public class ChartBoostAdvertisementManager : MonoBehaviour
                 return (false);
         }
 
-        // Registered after the show call. It is removed in didDisplayInterstitial or
-        // didCompleteRewardedVideo.
+        // Registered after the show call. It is removed in didDismissInterstitial,
+        // didCompleteRewardedVideo or didDismissRewardedVideo.
         OnAdvertisementCompleted.AddListener(onAdvertisementFinishedCallback);
 
         // The saved volume is kept while already muted, so a second show does not store 0.
@@ -185,6 +185,13 @@ public class ChartBoostAdvertisementManager : MonoBehaviour
 
     private void didDismissInterstitial(CBLocation location)
     {
+        // Notifies and clears the one-shot listeners and restores the volume saved in
+        // ShowAdvertisement once the interstitial is gone, closed or clicked.
+        OnAdvertisementCompleted.Invoke("video");
+        OnAdvertisementCompleted.RemoveAllListeners();
+
+        AudioListener.volume = AudioPreviousVolume;
+
         print("didDismissInterstitial: " + location);
     }
 
@@ -217,15 +224,8 @@ public class ChartBoostAdvertisementManager : MonoBehaviour
 
     private void didDisplayInterstitial(CBLocation location)
     {
-        // Re-requests the next interstitial first. Then it notifies and clears the one-shot
-        // listeners and restores the volume saved in ShowAdvertisement. Completion is tied to
-        // display here, not to close.
+        // Re-requests the next interstitial. Completion is tied to dismiss, not to display.
         MakeAdvertisementReady("video");
-
-        OnAdvertisementCompleted.Invoke("video");
-        OnAdvertisementCompleted.RemoveAllListeners();
-
-        AudioListener.volume = AudioPreviousVolume;
 
         print("didDisplayInterstitial: " + location);
     }
@@ -279,6 +279,12 @@ public class ChartBoostAdvertisementManager : MonoBehaviour
 
     private void didDismissRewardedVideo(CBLocation location)
     {
+        // A video closed or clicked before it completed earns nothing: its listener is dropped
+        // without a call, and the volume comes back.
+        OnAdvertisementCompleted.RemoveAllListeners();
+
+        AudioListener.volume = AudioPreviousVolume;
+
         print("didDismissRewardedVideo: " + location);
     }
 
@@ -310,8 +316,8 @@ public class ChartBoostAdvertisementManager : MonoBehaviour
 
     private void didCompleteRewardedVideo(CBLocation location, int reward)
     {
-        // Same sequence as didDisplayInterstitial. The reward amount is only logged, and listeners
-        // receive the zone id alone.
+        // Re-requests the next video, then the same sequence as didDismissInterstitial. The reward
+        // amount is only logged, and listeners receive the zone id alone.
         MakeAdvertisementReady("rewardedVideo");
 
         OnAdvertisementCompleted.Invoke("rewardedVideo");

@@ -26,9 +26,14 @@ public class EditKeyPanel : MonoBehaviour
         timeChanged.AddListener(
             delegate(string value)
             {
+                float time;
+                if (!float.TryParse(value, out time))
+                {
+                    return;
+                }
                 AnimationCurve currentCurve = this.RTAnimationCurve.GetSelectedCurve();
                 Keyframe[] frames = currentCurve.keys;
-                frames[this.RTAnimationCurve.GetSelectedKeyframeIndex()].time = float.Parse(value);
+                frames[this.RTAnimationCurve.GetSelectedKeyframeIndex()].time = time;
                 currentCurve.keys = frames;
             });
 
@@ -36,9 +41,14 @@ public class EditKeyPanel : MonoBehaviour
         valueChanged.AddListener(
             delegate(string value)
             {
+                float keyValue;
+                if (!float.TryParse(value, out keyValue))
+                {
+                    return;
+                }
                 AnimationCurve currentCurve = this.RTAnimationCurve.GetSelectedCurve();
                 Keyframe[] frames = currentCurve.keys;
-                frames[this.RTAnimationCurve.GetSelectedKeyframeIndex()].value = float.Parse(value);
+                frames[this.RTAnimationCurve.GetSelectedKeyframeIndex()].value = keyValue;
                 currentCurve.keys = frames;
             });
     }

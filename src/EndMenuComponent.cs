@@ -107,6 +107,8 @@ public class EndMenuComponent : MonoBehaviour
 
 	public void Show()
 	{
+		JustViewedAnAdd = false;
+
 		if (AdvertisementTracker.HasNoAdvertisementIAPBought() && NoAdsRewardCounter == 0)
 		{
 			NoAdsRewardCounter = UnityEngine.Random.Range(NoAdsRewardMinimum, NoAdsRewardMaximum);
@@ -332,6 +334,7 @@ public class EndMenuComponent : MonoBehaviour
 			File.Delete(_screenshotPath);	
 		}
 		File.WriteAllBytes(_screenshotPath, texture.EncodeToJPG());
+		Destroy(texture);
 
 		// Attepmt to share.
 		if (UnityEngine.Application.internetReachability == NetworkReachability.NotReachable)

@@ -182,7 +182,10 @@ public class Game : MonoBehaviour
                 this.Score++;
                 yield return scoreWait;
             }
-            this.PointsToAdd = 0;
+            if (this.ItIsGameOver)
+            {
+                this.PointsToAdd = 0;
+            }
         }
     }
     #endregion

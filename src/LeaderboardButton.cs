@@ -55,4 +55,9 @@ public class LeaderboardButton : MonoBehaviour
     {
         _btn.interactable = true;
     }
+
+    void OnDestroy()
+    {
+        GameCenterConnection.Authenticated -= GameCenterConnection_Authenticated;
+    }
 }

@@ -23,6 +23,7 @@ public class Menu : MonoBehaviour
 		// The object must be active before a coroutine can start on it.
 		gameObject.SetActive (true);
 
+		StopCoroutine ("UpdateHide");
 		StartCoroutine ("UpdateShow",time);
 	}
 

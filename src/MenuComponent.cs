@@ -34,6 +34,7 @@ public class MenuComponent : MonoBehaviour
 		// A fixed name, so each share overwrites the previous image.
 		string fileName = Application.persistentDataPath + "/shareImage.jpg";
 		File.WriteAllBytes(fileName, screenshot.EncodeToJPG());
+		Destroy(screenshot);
 
 		MediaShareManager.ShareJPG("Test",fileName, string.Empty, string.Empty);
 	}

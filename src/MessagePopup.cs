@@ -11,6 +11,7 @@ public class MessagePopup : MonoBehaviour
     public void Show(string message)
     {
         gameObject.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine("UpdateAnimation", message);
     }
     #endregion

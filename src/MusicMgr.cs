@@ -77,8 +77,8 @@ public class MusicMgr : MonoBehaviour
 	 public void FadeMaster(bool fadeIn, float speed, float delay = 0)
     {
         float targetVolume = fadeIn ? _maximumVolume : _minimumVolume;
-        StopCoroutine("TweenGame");
-        StartCoroutine("TweenGame", new object[] { GameVolumeName, speed, targetVolume, delay });
+        StopCoroutine("TweenMaster");
+        StartCoroutine("TweenMaster", new object[] { targetVolume, speed, delay });
     }
 	 public void FadeGame(bool fadeIn)
     {
@@ -107,7 +107,7 @@ public class MusicMgr : MonoBehaviour
 				do
 				{
 					rand = Random.Range(0,GameVolumeNames.Length);
-				}while(rand == _prevSound);
+				}while(rand == _prevSound && GameVolumeNames.Length > 1);
 				_prevSound = rand;
 				StartPlayingVolume(GameVolumeNames[rand],transitionSpeed,_overlapTime);
 			}
@@ -195,6 +195,7 @@ public class MusicMgr : MonoBehaviour
         float targetVolume = (float)tweenParams[0];
         float startVolume = _masterVolume;
         float transitionspeed = (float)tweenParams[1]; 
+        yield return new WaitForSeconds((float)tweenParams[2]);
 
         float t = 0;
         while (t < 1)

@@ -101,7 +101,7 @@ public class TapAndDodge : MonoBehaviour {
 				do {
 					randomIndex = Random.Range(0, currentTable.Count);
 				}
-				while(previousSwatch.name == currentTable[randomIndex].name);
+				while(previousSwatch.name == currentTable[randomIndex].name && currentTable.Count > 1);
 				previousSwatch = currentTable[randomIndex];
 
 				value = game.GetScore();

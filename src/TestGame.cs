@@ -14,6 +14,7 @@ public class TestGame : MonoBehaviour {
 
 	public void Restart()
 	{
+		StopCoroutine("UpdateTimer");
 		StartCoroutine("UpdateTimer");
 	}
 

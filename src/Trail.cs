@@ -49,7 +49,7 @@ public class Trail : MonoBehaviour {
 			myTransform.localScale = new Vector3(Mathf.Lerp(MinimumXScale, MaximumXScale, Wall.GetNormalizedSpeed()) + extraScaleRandom,
 												 Mathf.Lerp(MinimumYScale, MaximumYScale, Wall.GetNormalizedSpeed()) + extraScaleRandom,
 												 1.0f);
-			if (myTransform.localPosition.y < -7.0f) {
+			if (myTransform.localPosition.y < ResetYPosition) {
 				myTransform.localPosition = new Vector3(StartXPosition + Random.Range(MinimumX, MaximumX), RestartYPosition + Random.Range(0.0f, 0.1f), 0.0f);
 				GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, Random.Range(MinimumAlpha, MaximumAlpha));
 				AdditionalSpeed = Random.Range(0.0f, 0.1f);

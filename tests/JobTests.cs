@@ -227,6 +227,7 @@ public class JobTests
         using GameRun run = new GameRun("tools");
         string store = run.Send("click Store", "wait 1", "show Storage");
         Assert.Equal(10, Regex.Matches(store, "Storage/ProductButton\\(Clone\\) ").Count);
+        Assert.Contains("Canvas/StoreMenu/Storage (", run.Send("click Back", "click Store", "wait 1", "show Storage"));
         Assert.Equal("$4.99", GameRun.Text(store, "PriceLabel"));
         string title = GameRun.Text(store, "TitleLabel");
         string bought = run.Send("click " + title, "wait 1", "show MessagePanel");

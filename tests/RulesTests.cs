@@ -74,6 +74,28 @@ public class RulesTests
     }
 
     [Fact]
+    public void PointsAddedWhileABatchIsCountedAreKept()
+    {
+        Game game = null;
+        Engine.BuildScene(() =>
+        {
+            MusicMgr music = new GameObject("ScoreGame").AddComponent<MusicMgr>();
+            Scenes.Set(music, "_mixer", new UnityEngine.Audio.AudioMixer());
+            Scenes.Set(music, "GameVolumeNames", new[] { "Game01Vol", "Game02Vol" });
+            Scenes.Set(music, "LoopClip", AudioClip.Create("Loop", 44100, 2, 44100, false));
+            game = music.gameObject.AddComponent<Game>();
+            Scenes.Set(game, "MusicMgr", music);
+        });
+        game.AddPoints(5);
+        Frames(3);
+        game.AddPoints(5);
+        Frames(60);
+        Assert.Equal(10, game.GetScore());
+        UnityEngine.Object.Destroy(game.gameObject);
+        Engine.Frame();
+    }
+
+    [Fact]
     public void ForcedRewardIsKeptAcrossARestartUntilUsed()
     {
         UseTempDataPath();
