@@ -182,10 +182,6 @@ public class Game : MonoBehaviour
                 this.Score++;
                 yield return scoreWait;
             }
-            if (this.ItIsGameOver)
-            {
-                this.PointsToAdd = 0;
-            }
         }
     }
     #endregion
