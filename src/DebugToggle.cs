@@ -28,8 +28,7 @@ public class DebugToggle : MonoBehaviour
         ItIsInitialized = false;
 
         // Show or hide the curve editor with the toggle.
-        UnityEvent<bool> tempEvent = GetComponent<Toggle>().onValueChanged;
-        tempEvent.AddListener(
+        GetComponent<Toggle>().onValueChanged.AddListener(
             delegate(bool value)
             {
                 this.StopCoroutine("UpdateShowCurveEditor");

@@ -22,8 +22,7 @@ public class EditKeyPanel : MonoBehaviour
 
     public void Start()
     {
-        UnityEvent<string> timeChanged = TimeInputField.onEndEdit;
-        timeChanged.AddListener(
+        TimeInputField.onEndEdit.AddListener(
             delegate(string value)
             {
                 float time;
@@ -37,8 +36,7 @@ public class EditKeyPanel : MonoBehaviour
                 currentCurve.keys = frames;
             });
 
-        UnityEvent<string> valueChanged = ValueInputField.onEndEdit;
-        valueChanged.AddListener(
+        ValueInputField.onEndEdit.AddListener(
             delegate(string value)
             {
                 float keyValue;

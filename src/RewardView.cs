@@ -8,7 +8,6 @@ public class RewardView : MonoBehaviour
     {
         // Create reward icon
         GameObject rewardIcon = Instantiate(reward.Prefab);
-        GameObject currentRewardIcon = rewardIcon;
         RectTransform rewardIconTransform = rewardIcon.GetComponent<RectTransform>();
         rewardIcon.GetComponent<Transform>().SetParent(GetComponent<Transform>(), false);
         TweenAnimationAnchorTranslation rewardIconTweeAnimation = rewardIcon.GetComponent<TweenAnimationAnchorTranslation>();
@@ -38,6 +37,6 @@ public class RewardView : MonoBehaviour
         yield return new WaitForSeconds(0.25f);
 
         // Destroy the rewardIcon
-        Destroy(currentRewardIcon);
+        Destroy(rewardIcon);
     }
 }
