@@ -44,7 +44,7 @@ public class GameTweenAnimationTranslation : MonoBehaviour
 		// Stored as a reciprocal; e.g. time 0.5 gives 2, so 0.25 s in, the progress is 0.5.
 		TimeModifier = 1.0f / time;
 		EasingType = easeType;
-		MyTransform.transform.localPosition = startPosition;
+		MyTransform.localPosition = startPosition;
 		StartPosition = startPosition;
 		EndPosition = endPosition;
 	}
@@ -53,7 +53,7 @@ public class GameTweenAnimationTranslation : MonoBehaviour
 		if(Timer < Time)
 		{
 			Timer += Game.GetTimeDelta();
-			MyTransform.transform.localPosition = EasingFunctions.Ease(EasingType, Mathf.Clamp(Timer * TimeModifier, 0.0f, 1.0f), StartPosition, EndPosition);
+			MyTransform.localPosition = EasingFunctions.Ease(EasingType, Mathf.Clamp(Timer * TimeModifier, 0.0f, 1.0f), StartPosition, EndPosition);
 
 		}
 	}

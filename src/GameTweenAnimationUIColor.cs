@@ -40,7 +40,7 @@ public class GameTweenAnimationUIColor : MonoBehaviour
 			yield return null;
 			timer += Game.GetTimeDelta();
 
-			myGraphic.color = EasingFunctions.Ease(((EasingFunctions.Type) ((int) parameterTable[1])), Mathf.Clamp(timer / time, 0.0f, 1.0f), startColor, endColor);
+			myGraphic.color = EasingFunctions.Ease((EasingFunctions.Type) parameterTable[1], Mathf.Clamp(timer / time, 0.0f, 1.0f), startColor, endColor);
 		}
 		// Also applies the end colour when the duration is zero or less and the loop never runs.
 		myGraphic.color = endColor;

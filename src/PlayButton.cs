@@ -73,7 +73,7 @@ public class PlayButton : MonoBehaviour
         #region Graphics animation
         for (int graphicIndex = GraphicsTable.Length - 1; graphicIndex >= 0; graphicIndex--)
         {
-            GraphicsTable[graphicIndex].GetComponent<GameTweenAnimationTranslation>().StartAnimation(EasingFunctions.Type.InOut, GraphicsTable[graphicIndex].GetComponent<Transform>().localPosition, Vector3.down * (float)graphicIndex * 0.16f, AnimationTime);
+            GraphicsTable[graphicIndex].GetComponent<GameTweenAnimationTranslation>().StartAnimation(EasingFunctions.Type.InOut, GraphicsTable[graphicIndex].GetComponent<Transform>().localPosition, Vector3.down * graphicIndex * 0.16f, AnimationTime);
             GraphicsTable[graphicIndex].GetComponent<GameTweenAnimationRotation>().StartAnimation(EasingFunctions.Type.InOut, GraphicsTable[graphicIndex].GetComponent<Transform>().localRotation, Quaternion.identity, AnimationTime);
             GraphicsTable[graphicIndex].GetComponent<GameTweenAnimationScaling>().StartAnimation(EasingFunctions.Type.InOut, GraphicsTable[graphicIndex].GetComponent<Transform>().localScale, Vector3.one, AnimationTime);
             yield return new WaitForSeconds(AnimationTime * 0.5f);

@@ -17,7 +17,7 @@ public class Spinner : MonoBehaviour {
 	public void StartSpin(RewardManager.Reward endResult, Action<GameObject> finishedSpinAction) {
 		if (IconTable.Count == 0) {
 			for (RewardManager.Reward.Type type = 0; type < RewardManager.Reward.Type.Count; type++) {
-				IconTable.Add((Instantiate(RewardManager.GetRewardIconByType(type).Prefab) as GameObject).GetComponent<Transform>());
+				IconTable.Add(Instantiate(RewardManager.GetRewardIconByType(type).Prefab).GetComponent<Transform>());
 				IconTable[(int)type].SetParent(GetComponent<Transform>(), true);
 			}
 		}
@@ -26,7 +26,7 @@ public class Spinner : MonoBehaviour {
 			Destroy(ResultIcon.gameObject);
 		}
 
-		ResultIcon = (Instantiate(endResult.Prefab) as GameObject).GetComponent<Transform>();
+		ResultIcon = Instantiate(endResult.Prefab).GetComponent<Transform>();
 		ResultIcon.gameObject.SetActive(false);
 		ResultIcon.SetParent(GetComponent<Transform>(), true);
 
