@@ -412,13 +412,13 @@ public class EndMenuComponent : MonoBehaviour
 	private string GetDefaultText()
 	{
 		int highscore = _GameMgr.GetScore();
-        string tempString = "I got " + highscore + " points in #tapanddodge. Can you beat me? http://studio.example/";
+        string defaultText = "I got " + highscore + " points in #tapanddodge. Can you beat me? http://studio.example/";
 		if (highscore >= ScoreManager.LocalHighScore) 
 		{
-			tempString = "I got a new highscore of " + highscore + " points in #tapanddodge. Can you beat me? http://studio.example/";
+			defaultText = "I got a new highscore of " + highscore + " points in #tapanddodge. Can you beat me? http://studio.example/";
 		}
 
-		return tempString;
+		return defaultText;
 	}
 
 	private IEnumerator UpdateShareOther()

@@ -21,14 +21,14 @@ public class GameTweenAnimationTranslation : MonoBehaviour
 	//Counter for animation
 	float Timer = 0.0f;
 
-	float Time;
+	float AnimationTime;
 	float TimeModifier;
 
 	public void StopAnimation()
 	{
 		// Jumping the timer to the end stops Update, leaving the transform where it is rather than
 		// at the end position.
-		Timer = Time;
+		Timer = AnimationTime;
 	}
 
     //Starts the animations
@@ -40,7 +40,7 @@ public class GameTweenAnimationTranslation : MonoBehaviour
 		}
 
 		Timer = startTimer;
-		Time = time;
+		AnimationTime = time;
 		// Stored as a reciprocal; e.g. time 0.5 gives 2, so 0.25 s in, the progress is 0.5.
 		TimeModifier = 1.0f / time;
 		EasingType = easeType;
@@ -50,7 +50,7 @@ public class GameTweenAnimationTranslation : MonoBehaviour
 	}
 	public void Update ()
 	{
-		if(Timer < Time)
+		if(Timer < AnimationTime)
 		{
 			Timer += Game.GetTimeDelta();
 			MyTransform.localPosition = EasingFunctions.Ease(EasingType, Mathf.Clamp(Timer * TimeModifier, 0.0f, 1.0f), StartPosition, EndPosition);

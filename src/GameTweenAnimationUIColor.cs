@@ -15,16 +15,16 @@ public class GameTweenAnimationUIColor : MonoBehaviour
     //Starts the animations
 	public void StartAnimation (EasingFunctions.Type easeType, Color startColor, Color endColor, float time)
 	{
-		object[] tmpParameterTable = new object[4];
-		tmpParameterTable[0] = time;
-		tmpParameterTable[1] = easeType;
-		tmpParameterTable[2] = startColor;
-		tmpParameterTable[3] = endColor;
+		object[] parameterTable = new object[4];
+		parameterTable[0] = time;
+		parameterTable[1] = easeType;
+		parameterTable[2] = startColor;
+		parameterTable[3] = endColor;
 
 		StopAnimation();
 		// Started by name because StopCoroutine with a string only stops coroutines started with
 		// that string.
-		StartCoroutine("UpdateColor", tmpParameterTable);
+		StartCoroutine("UpdateColor", parameterTable);
 	}
 	IEnumerator UpdateColor (object[] parameterTable)
 	{

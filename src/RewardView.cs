@@ -10,7 +10,7 @@ public class RewardView : MonoBehaviour
         GameObject rewardIcon = Instantiate(reward.Prefab);
         RectTransform rewardIconTransform = rewardIcon.GetComponent<RectTransform>();
         rewardIcon.GetComponent<Transform>().SetParent(GetComponent<Transform>(), false);
-        TweenAnimationAnchorTranslation rewardIconTweeAnimation = rewardIcon.GetComponent<TweenAnimationAnchorTranslation>();
+        TweenAnimationAnchorTranslation rewardIconTweenAnimation = rewardIcon.GetComponent<TweenAnimationAnchorTranslation>();
         rewardIcon.SetActive(false);
 
         TweenAnimationScaling tweenAnimation = GetComponent<TweenAnimationScaling>();
@@ -21,15 +21,15 @@ public class RewardView : MonoBehaviour
         rewardIcon.SetActive(true);
 
         // Translate in.
-        rewardIconTweeAnimation.StartAnimation(EasingFunctions.Type.Out, Vector3.left * rewardIconTransform.rect.width * 1.5f, Vector3.left * 50.0f, 0.25f);
+        rewardIconTweenAnimation.StartAnimation(EasingFunctions.Type.Out, Vector3.left * rewardIconTransform.rect.width * 1.5f, Vector3.left * 50.0f, 0.25f);
 
         // Reached destination, hold for a little bit and then translate off
         yield return new WaitForSeconds(0.2f);
-        rewardIconTweeAnimation.StartAnimation(EasingFunctions.Type.Regular, rewardIconTransform.anchoredPosition, Vector3.right * 50.0f, 1.0f);
+        rewardIconTweenAnimation.StartAnimation(EasingFunctions.Type.Regular, rewardIconTransform.anchoredPosition, Vector3.right * 50.0f, 1.0f);
 
         // We kept them for a while, let's put them off.
         yield return new WaitForSeconds(1);
-        rewardIconTweeAnimation.StartAnimation(EasingFunctions.Type.In, rewardIconTransform.anchoredPosition, Vector3.right * rewardIconTransform.rect.width * 1.5f, 0.25f, 0.05f);
+        rewardIconTweenAnimation.StartAnimation(EasingFunctions.Type.In, rewardIconTransform.anchoredPosition, Vector3.right * rewardIconTransform.rect.width * 1.5f, 0.25f, 0.05f);
 
         // Wait for transition to be done
         yield return new WaitForSeconds(0.25f);

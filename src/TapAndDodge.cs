@@ -83,13 +83,13 @@ public class TapAndDodge : MonoBehaviour {
 	private IEnumerator UpdateColorSwatch() {
 		Game game = GetComponent<Game>();
 		ColorSwatchManager.LoadColorSwatch(SwatchTexture);
-		int value = 0;
+		int lastChangeScore = 0;
 		List<Texture2D> currentTable = new List<Texture2D>();
 		Texture2D previousSwatch = SwatchTexture;
 
 		while (true) {
 			if (game.GetScore() % ScoreIterationSwatchChange == 0 &&
-				value != game.GetScore()) {
+				lastChangeScore != game.GetScore()) {
 
 				if (currentTable.Count == 0) {
 					foreach (Texture2D colorSwatchTexture in SwatchTextureTable) {
@@ -104,7 +104,7 @@ public class TapAndDodge : MonoBehaviour {
 				while(previousSwatch.name == currentTable[randomIndex].name && currentTable.Count > 1);
 				previousSwatch = currentTable[randomIndex];
 
-				value = game.GetScore();
+				lastChangeScore = game.GetScore();
 				ColorSwatchManager.LerpToColorSwatch(currentTable[randomIndex], TimeToSwithSwatch);
 				currentTable.RemoveAt(randomIndex);
 			}
