@@ -307,7 +307,7 @@ public class EndMenuComponent : MonoBehaviour
 
 	private void StartRewardSpinner()
 	{
-		RewardManager.Reward reward = RewardManager.GetRewardIconByType((RewardManager.Reward.Type)UnityEngine.Random.Range(0, 4));
+		RewardManager.Reward reward = RewardManager.GetRewardIconByType((RewardManager.Reward.Type)UnityEngine.Random.Range(0, (int)RewardManager.Reward.Type.Count));
 		RewardManager.SaveForcedReward(reward.MyType);
 
 		RewardPanel.Show(
@@ -354,7 +354,7 @@ public class EndMenuComponent : MonoBehaviour
 
 			NoNetworkPanel.StartAnimation(EasingFunctions.Type.In, Vector3.one, Vector3.zero, 0.5f, 0.0f);
 
-			yield return new WaitForSeconds(0.5f);
+			yield return HalfASecondWaitTime;
 
 			NoNetworkPanel.gameObject.SetActive(false);
 		}
@@ -373,7 +373,7 @@ public class EndMenuComponent : MonoBehaviour
 
 			SharePanel.StartAnimation(EasingFunctions.Type.In, Vector3.one, Vector3.zero, 0.5f, 0.0f);
 
-			yield return new WaitForSeconds(0.5f);
+			yield return HalfASecondWaitTime;
 
 			SharePanel.gameObject.SetActive(false);
         }

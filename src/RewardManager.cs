@@ -40,7 +40,7 @@ public class RewardManager : MonoBehaviour
     #region MonoBehaviour
     public void Awake()
     {
-        this.ForcedReward = (Reward.Type)EncryptedPlayerPrefs.GetInt("ForcedReward", -1);
+        this.ForcedReward = (Reward.Type)EncryptedPlayerPrefs.GetInt("ForcedReward", (int)Reward.Type.None);
     }
     #endregion
 
