@@ -69,7 +69,7 @@ public class MusicMgr : MonoBehaviour
     public void FadeMenu(bool fadeIn)
     {
         float targetVolume = fadeIn ? _maximumVolume : _minimumVolume;
-        float delay = fadeIn ? 0f : 0;
+        float delay = 0;
         float transitionSpeed = fadeIn ? _transitionSpeedMenu : _transitionSpeedGame*0.3f;
         StopCoroutine("TweenMenu");
         StartCoroutine("TweenMenu", new object[] { menuVolumeName, transitionSpeed, targetVolume, delay });
